@@ -1,0 +1,69 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[System.Serializable]
+public class BallDropSound : MonoBehaviour
+{
+    [System.NonSerialized]
+    public static bool isNewBallShoot;
+    public AudioClip dropSound;
+    public AudioClip whistleSound;
+    public bool isWhistled;
+    int lastScore;
+    int missedBalls;
+    int totalBalls;
+
+    public BallDropSound ()
+    {
+        totalBalls = 5;
+    }
+
+    public virtual void Start()
+    {
+        isWhistled = false;
+        missedBalls = 0;
+        lastScore = 0;
+        Score.ballsLeft = totalBalls;
+    }
+
+    public virtual void Update()
+    {
+        if (Score.isGameOver && !isWhistled)
+        {
+            audio.volume = 1f;
+            audio.PlayOneShot(whistleSound);
+            isWhistled = true;
+        }
+    }
+
+    public virtual IEnumerator OnCollisionEnter(Collision collision)
+    {
+        float magnitude = collision.relativeVelocity.magnitude / 10;
+        audio.volume = magnitude;
+        audio.PlayOneShot(dropSound);
+        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Score.score, "=="), lastScore));
+        if (Application.loadedLevelName.Equals("ArcadeMode"))
+        {
+            yield return new WaitForSeconds(0.3f);
+            if (Score.score == lastScore && isNewBallShoot)
+            {
+                isNewBallShoot = false;
+                missedBalls++;
+                Score.ballsLeft = totalBalls - missedBalls;
+                lastScore = Score.score;
+            }
+            else
+            {
+                lastScore = Score.score;
+                isNewBallShoot = false;
+            }
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+
+}

@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class FollowBall : MonoBehaviour
+{
+    public Transform target;
+    public float distance;
+    public float height;
+    public float damping;
+    public bool smoothRotation;
+    public float rotationDamping;
+
+    public FollowBall ()
+    {
+        distance = 5f;
+        height = 3f;
+        damping = 10f;
+        smoothRotation = true;
+    }
+
+    public virtual void Awake()
+    {
+    }
+
+    public virtual void Update()
+    {
+        Vector3 vector = target.TransformPoint(0, height, distance);
+        transform.position = Vector3.Lerp(transform.position, vector, Time.deltaTime * damping);
+        if (smoothRotation)
+        {
+            Quaternion quaternion = Quaternion.LookRotation(target.position - transform.position, target.up);
+            transform.rotation = Quaternion.Slerp(transform.rotation, quaternion, Time.deltaTime * rotationDamping);
+        }
+        else
+        {
+            transform.LookAt(target, target.up);
+        }
+    }
+
+    public virtual void setTarget(Transform target)
+    {
+        this.target = target;
+    }
+
+    public virtual void Main()
+    {
+    }
+
+}
