@@ -1,7 +1,6 @@
 // Stand-in for Unity's objects (UnityEngine): Object, GameObject, Component, Transform and
 // MonoBehaviour with the members that the game's scripts call; the host builds levels with
 // new GameObject(...) and AddComponent<T>(), as a Unity editor script would.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -16,12 +15,11 @@ namespace UnityEngine
 		{
 			GameObject source = (GameObject)original;
 			GameObject clone = new GameObject(source.name + "(Clone)", false);
-			foreach (Component c in source.components)
+			foreach (Component c in source.components.GetRange(1, source.components.Count - 1))
 			{
-				Component copy = c is Transform ? clone.transform : (Component)c.MemberwiseClone();
+				Component copy = (Component)c.MemberwiseClone();
 				copy.gameObject = clone;
-				if (!(c is Transform))
-					clone.components.Add(copy);
+				clone.components.Add(copy);
 			}
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
@@ -38,7 +36,7 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		internal readonly List<Component> components = new List<Component>();
+		internal readonly List<Component> components = new List<Component>();		// the Transform first
 		internal bool active = true, awake;
 		public string tag { get; set; }
 
