@@ -63,10 +63,10 @@ public static class Program
 				Frame();
 				return true;
 			case "press 2":
-				if (!float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+				if (float.IsNaN(n[1]))
 					return false;
 				Input.buttonDown = a[0];
-				for (int i = Math.Max(1, Frames(seconds)); i > 0; i--)
+				for (int i = Math.Max(1, Frames(n[1])); i > 0; i--)
 					Frame();
 				Input.buttonUp = a[0];
 				Frame();
@@ -88,7 +88,7 @@ public static class Program
 			case "hoop 0":
 			case "rim 0":
 			case "floor 0":
-				GameObject ball = Engine.objects.LastOrDefault(o => o.rigidbody != null && o.rigidbody.useGravity);
+				GameObject ball = Engine.objects.LastOrDefault(Launched);
 				if (ball == null)
 					Engine.Say("no ball in flight");
 				else if (name == "hoop")
@@ -122,16 +122,22 @@ public static class Program
 		Input.mouseDown = Input.mouseUp = false;
 	}
 
+	// a ball that a shooter has let go
+	static bool Launched(GameObject o)
+	{
+		return o.rigidbody != null && o.rigidbody.useGravity;
+	}
+
 	static string Describe(GameObject o)
 	{
 		string text = "object " + o.name + " " + o.transform.position;
-		if (o.rigidbody != null && o.rigidbody.useGravity)
+		if (Launched(o))
 			text += " velocity " + o.rigidbody.velocity;
-		if (o.GetComponent<ParticleEmitter>() != null && o.GetComponent<ParticleEmitter>().emit)
+		if (o.GetComponent<ParticleEmitter>()?.emit == true)
 			text += " emits";
 		if (o.animation != null && o.animation.queued.Count > 0)
 			text += " animation " + o.animation.queued.Last();
-		if (o.GetComponent<AudioSource>() != null && o.GetComponent<AudioSource>().mute)
+		if (o.GetComponent<AudioSource>()?.mute == true)
 			text += " muted";
 		return text;
 	}
