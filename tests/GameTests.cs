@@ -212,6 +212,8 @@ public class GameTests
 		Assert.Equal("Dead Ball", BallInFlight().name);
 		Assert.Equal(10, Score.score);
 		Assert.Matches("object Fire .* emits", output);
+		Run("ArcadeMode", hits.Concat(new[] { Shot, "hoop", Shot }).ToArray());
+		Assert.Equal("Basketball(Clone)", BallInFlight().name);
 
 		Score.score = 0;
 		Run("ArcadeMode", new[] { Shot, "hoop", "wait 12" }.Concat(hits.Skip(2)).Concat(new[] { Shot }).ToArray());
@@ -232,6 +234,10 @@ public class GameTests
 		string output = Run("Main Menu", Settings, Sound, Music, Close, Play, Shot, "hoop", "rim", "look");
 		Assert.Contains("sound: net volume 1 (muted)\nsound: clapping volume 1 (muted)\nsound: rim volume 1 (muted)", output);
 		Assert.Matches("object Court .* muted", output);
+
+		output = Run("Main Menu", Settings, Music, "look");
+		Assert.Contains("audio: Menu play\n", output);
+		Assert.DoesNotMatch("object Menu .* muted", output);
 	}
 
 	[Fact]

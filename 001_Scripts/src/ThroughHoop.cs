@@ -51,7 +51,7 @@ public class ThroughHoop : MonoBehaviour {
 		audio.PlayOneShot(clapping);
 		Invoke("removeGoalIndicator",0.5f);
 		
-		if (hitCount % 5 == 0)
+		if (hitCount > 0 && hitCount % 5 == 0)
 			NewBall.tempBasketBall = flameBall ;
 		else NewBall.tempBasketBall = basketBall;
 		

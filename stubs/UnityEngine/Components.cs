@@ -17,7 +17,7 @@ namespace UnityEngine
 			Engine.Say("sound: " + clip.name + " volume " + volume.ToString("0.##", CultureInfo.InvariantCulture) + (mute ? " (muted)" : ""));
 		}
 
-		public void Play() { Engine.Say("audio: " + gameObject.name + " play"); }
+		public void Play() { Engine.Say("audio: " + gameObject.name + " play" + (mute ? " (muted)" : "")); }
 		public void Pause() { Engine.Say("audio: " + gameObject.name + " pause"); }
 	}
 

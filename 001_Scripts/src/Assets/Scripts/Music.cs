@@ -25,6 +25,7 @@ public class Music : MonoBehaviour
         }
         else
         {
+            audio.mute = false;
             audio.Play();
         }
     }
