@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -43,7 +42,7 @@ public class BallDropSound : MonoBehaviour
         float magnitude = collision.relativeVelocity.magnitude / 10;
         audio.volume = magnitude;
         audio.PlayOneShot(dropSound);
-        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Score.score, "=="), lastScore));
+        Debug.Log(Score.score + "==" + lastScore);
         if (Application.loadedLevelName.Equals("ArcadeMode"))
         {
             yield return new WaitForSeconds(0.3f);

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -216,7 +215,7 @@ public class HUDPrefab : MonoBehaviour
 
     public virtual string getMsg(string val)
     {
-        message = RuntimeServices.op_Addition(message, val);
+        message += val;
         return message;
     }
 

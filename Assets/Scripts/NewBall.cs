@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -352,12 +351,12 @@ public class NewBall : MonoBehaviour
         Destroy(ball.gameObject);
     }
 
-    public virtual void UpdateTurnIfVsMode(object indicatorPos)
+    public virtual void UpdateTurnIfVsMode(float indicatorPos)
     {
         if (isVsMode())
         {
             Vector3 position = turnIndicator.transform.position;
-            position.x = RuntimeServices.UnboxSingle(indicatorPos);
+            position.x = indicatorPos;
             turnIndicator.transform.position = position;
         }
     }
@@ -370,7 +369,7 @@ public class NewBall : MonoBehaviour
         }
         shootBall = UnityEngine.Random.Range(1, 6);
         canControl1 = canControl2 = canControl3 = canControl4 = canControl5 = true;
-        Debug.Log(RuntimeServices.op_Addition("Arcade Mode  ::  ", shootBall));
+        Debug.Log("Arcade Mode  ::  " + shootBall);
         if (shootBall == 1)
         {
             player1.SetActive(true);
