@@ -39,8 +39,7 @@ public class BallDropSound : MonoBehaviour
 
     public virtual IEnumerator OnCollisionEnter(Collision collision)
     {
-        float magnitude = collision.relativeVelocity.magnitude / 10;
-        audio.volume = magnitude;
+        audio.volume = collision.relativeVelocity.magnitude / 10;
         audio.PlayOneShot(dropSound);
         Debug.Log(Score.score + "==" + lastScore);
         if (Application.loadedLevelName.Equals("ArcadeMode"))

@@ -25,12 +25,12 @@ public class FollowBall : MonoBehaviour
 
     public virtual void Update()
     {
-        Vector3 vector = target.TransformPoint(0, height, distance);
-        transform.position = Vector3.Lerp(transform.position, vector, Time.deltaTime * damping);
+        Vector3 wantedPosition = target.TransformPoint(0, height, distance);
+        transform.position = Vector3.Lerp(transform.position, wantedPosition, Time.deltaTime * damping);
         if (smoothRotation)
         {
-            Quaternion quaternion = Quaternion.LookRotation(target.position - transform.position, target.up);
-            transform.rotation = Quaternion.Slerp(transform.rotation, quaternion, Time.deltaTime * rotationDamping);
+            Quaternion wantedRotation = Quaternion.LookRotation(target.position - transform.position, target.up);
+            transform.rotation = Quaternion.Slerp(transform.rotation, wantedRotation, Time.deltaTime * rotationDamping);
         }
         else
         {

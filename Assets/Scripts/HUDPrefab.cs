@@ -105,9 +105,9 @@ public class HUDPrefab : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        float num = (float)Screen.width / native_width;
-        float num2 = (float)Screen.height / native_height;
-        GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(num, num2, 1));
+        float rx = Screen.width / native_width;
+        float ry = Screen.height / native_height;
+        GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
         yPos = 0;
         if (showHelp || showSettings || isQuit)
         {
@@ -119,8 +119,8 @@ public class HUDPrefab : MonoBehaviour
         }
         GUI.DrawTexture(new Rect(0, yPos, native_width, native_height), bg);
         yPos += 50;
-        GUI.DrawTexture(new Rect((native_width - (float)courtBg.width) / 2, native_height - (float)courtBg.height - yPos, (float)courtBg.width, (float)courtBg.height), courtBg);
-        GUI.DrawTexture(new Rect((native_width - (float)menuBtns.width) / 2, (native_height - (float)menuBtns.height) / 2 - yPos, (float)menuBtns.width, (float)menuBtns.height), menuBtns);
+        GUI.DrawTexture(new Rect((native_width - courtBg.width) / 2, native_height - courtBg.height - yPos, courtBg.width, courtBg.height), courtBg);
+        GUI.DrawTexture(new Rect((native_width - menuBtns.width) / 2, (native_height - menuBtns.height) / 2 - yPos, menuBtns.width, menuBtns.height), menuBtns);
         yPos += 55;
         if (GUI.Button(new Rect(native_width / 2 - 90, yPos, 146, 150), string.Empty, playStyle))
         {
@@ -149,7 +149,7 @@ public class HUDPrefab : MonoBehaviour
         GUI.enabled = true;
         if (showHelp)
         {
-            GUI.DrawTexture(new Rect((native_width - (float)popBgTex.width) / 2, (native_height - (float)popBgTex.height) / 2, (float)popBgTex.width, (float)popBgTex.height), popBgTex);
+            GUI.DrawTexture(new Rect((native_width - popBgTex.width) / 2, (native_height - popBgTex.height) / 2, popBgTex.width, popBgTex.height), popBgTex);
             if (GUI.Button(new Rect(helpWindow.width + 15, 200, 70, 70), string.Empty, emptyStyle))
             {
                 showHelp = false;
@@ -165,7 +165,7 @@ public class HUDPrefab : MonoBehaviour
         {
             helpWindow.height = 350;
             helpWindow.y = 200;
-            GUI.DrawTexture(new Rect((native_width - (float)popBgTex.width) / 2, (native_height - (float)popBgTex.height) / 2, (float)popBgTex.width, (float)popBgTex.height), popBgTex);
+            GUI.DrawTexture(new Rect((native_width - popBgTex.width) / 2, (native_height - popBgTex.height) / 2, popBgTex.width, popBgTex.height), popBgTex);
             if (GUI.Button(new Rect(helpWindow.width + 15, 200, 70, 70), string.Empty, emptyStyle))
             {
                 showSettings = false;
@@ -173,10 +173,10 @@ public class HUDPrefab : MonoBehaviour
             GUI.Label(new Rect(210, 195, native_width - 300, native_height - 300), "设置", labelHeading);
             GUI.Label(new Rect(320, 365, native_width - 300, native_height - 300), "声音", labelDescription);
             GUI.Label(new Rect(320, 440, native_width - 300, native_height - 300), "音乐", labelDescription);
-            if (GUI.Button(new Rect(native_width - 470, 360, (float)onBtnTex.width, (float)(onBtnTex.height - 10)), onOffTexSound, emptyStyle))
+            if (GUI.Button(new Rect(native_width - 470, 360, onBtnTex.width, onBtnTex.height - 10), onOffTexSound, emptyStyle))
             {
-                string @string = PlayerPrefs.GetString("Sound");
-                if (@string.Equals("ON"))
+                string sound = PlayerPrefs.GetString("Sound");
+                if (sound.Equals("ON"))
                 {
                     onOffTexSound = offBtnTex;
                     PlayerPrefs.SetString("Sound", "OFF");
@@ -184,7 +184,7 @@ public class HUDPrefab : MonoBehaviour
                 }
                 else
                 {
-                    if (@string.Equals("OFF"))
+                    if (sound.Equals("OFF"))
                     {
                         onOffTexSound = onBtnTex;
                         PlayerPrefs.SetString("Sound", "ON");
@@ -192,17 +192,17 @@ public class HUDPrefab : MonoBehaviour
                     }
                 }
             }
-            if (GUI.Button(new Rect(native_width - 470, 440, (float)onBtnTex.width, (float)(onBtnTex.height - 10)), onOffTexMusic, emptyStyle))
+            if (GUI.Button(new Rect(native_width - 470, 440, onBtnTex.width, onBtnTex.height - 10), onOffTexMusic, emptyStyle))
             {
-                string string2 = PlayerPrefs.GetString("Music");
-                if (string2.Equals("ON"))
+                string music = PlayerPrefs.GetString("Music");
+                if (music.Equals("ON"))
                 {
                     onOffTexMusic = offBtnTex;
                     PlayerPrefs.SetString("Music", "OFF");
                 }
                 else
                 {
-                    if (string2.Equals("OFF"))
+                    if (music.Equals("OFF"))
                     {
                         onOffTexMusic = onBtnTex;
                         PlayerPrefs.SetString("Music", "ON");

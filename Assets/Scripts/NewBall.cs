@@ -98,10 +98,8 @@ public class NewBall : MonoBehaviour
                 {
                     if (touchPhase == TouchPhase.Moved)
                     {
-                        float time;
-                        float magnitude;
-                        time = Time.time - fingerStartTime;
-                        magnitude = (touches[i].position - fingerStartPos).magnitude;
+                        float time = Time.time - fingerStartTime;
+                        float magnitude = (touches[i].position - fingerStartPos).magnitude;
                         if (isSwipe && !(time >= maxSwipeTime) && !(magnitude <= minSwipeDist) && !isPlayerAimed)
                         {
                             if (isBallShootedFirst && !leftRect.Contains(new Vector2(touches[i].position.x, Screen.height - touches[i].position.y)) && !rightRect.Contains(new Vector2(touches[i].position.x, Screen.height - touches[i].position.y)))
