@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [System.Serializable]
@@ -11,9 +10,5 @@ public class BallCenter : MonoBehaviour
 	public virtual void Update()
 	{
 		transform.eulerAngles = new Vector3(0, 0, 0);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -59,9 +58,4 @@ public class BallDropSound : MonoBehaviour
             }
         }
     }
-
-    public virtual void Main()
-    {
-    }
-
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [System.Serializable]
@@ -42,9 +41,4 @@ public class FollowBall : MonoBehaviour
     {
         this.target = target;
     }
-
-    public virtual void Main()
-    {
-    }
-
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [System.Serializable]
@@ -217,9 +216,5 @@ public class HUDPrefab : MonoBehaviour
     {
         message += val;
         return message;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [System.Serializable]
@@ -25,9 +24,5 @@ public class HoopAnim : MonoBehaviour
     {
         audio.volume = 1;
         audio.PlayOneShot(rim);
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [System.Serializable]
@@ -16,9 +15,5 @@ public class HowBouncy : MonoBehaviour
 		{
 			collider.material.bounciness = bounciness;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 [System.Serializable]
@@ -28,9 +27,5 @@ public class Music : MonoBehaviour
             audio.mute = false;
             audio.Play();
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -445,9 +444,5 @@ public class NewBall : MonoBehaviour
     public virtual bool isVsMode()
     {
         return Application.loadedLevelName.Equals("VsModeL1") || Application.loadedLevelName.Equals("VsModeL2") || Application.loadedLevelName.Equals("VsModeL3");
-    }
-
-    public virtual void Main()
-    {
     }
 }
