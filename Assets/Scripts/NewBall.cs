@@ -258,7 +258,7 @@ public class NewBall : MonoBehaviour
         ball1.rigidbody.transform.parent = null;
         ball1.rigidbody.useGravity = true;
         ball1.rigidbody.velocity = transform.TransformDirection(-2 + swipeFactore, yVel + speedFactor, zVel - speedFactor);
-        StartCoroutine_Auto(DestroyBall(ball1));
+        StartCoroutine(DestroyBall(ball1));
         canControl1 = false;
         shootBall = 2;
         player1.animation.PlayQueued("idle");
@@ -276,7 +276,7 @@ public class NewBall : MonoBehaviour
         player2.animation.PlayQueued("shoot");
         ball2.rigidbody.useGravity = true;
         ball2.rigidbody.velocity = transform.TransformDirection(0 + swipeFactore, yVel + speedFactor, zVel - speedFactor);
-        StartCoroutine_Auto(DestroyBall(ball2));
+        StartCoroutine(DestroyBall(ball2));
         canControl2 = false;
         shootBall = 3;
         player2.animation.PlayQueued("idle");
@@ -294,7 +294,7 @@ public class NewBall : MonoBehaviour
         player3.animation.PlayQueued("shoot");
         ball3.rigidbody.useGravity = true;
         ball3.rigidbody.velocity = transform.TransformDirection(2.1f + swipeFactore, yVel + speedFactor, zVel - speedFactor);
-        StartCoroutine_Auto(DestroyBall(ball3));
+        StartCoroutine(DestroyBall(ball3));
         canControl3 = false;
         shootBall = 1;
         player3.animation.PlayQueued("idle");
@@ -312,7 +312,7 @@ public class NewBall : MonoBehaviour
         player4.animation.PlayQueued("shoot");
         ball4.rigidbody.useGravity = true;
         ball4.rigidbody.velocity = transform.TransformDirection(2.28f + swipeFactore, yVel + speedFactor - 0.8f, zVel - speedFactor + 1);
-        StartCoroutine_Auto(DestroyBall(ball4));
+        StartCoroutine(DestroyBall(ball4));
         canControl4 = false;
         shootBall = 1;
         player4.animation.PlayQueued("idle");
@@ -330,7 +330,7 @@ public class NewBall : MonoBehaviour
         player5.animation.PlayQueued("shoot");
         ball5.rigidbody.useGravity = true;
         ball5.rigidbody.velocity = transform.TransformDirection(-6.1f + swipeFactore, yVel + speedFactor - 1.43f, zVel - speedFactor - 1.8f);
-        StartCoroutine_Auto(DestroyBall(ball5));
+        StartCoroutine(DestroyBall(ball5));
         canControl5 = false;
         shootBall = 1;
         player5.animation.PlayQueued("idle");

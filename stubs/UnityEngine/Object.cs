@@ -117,7 +117,7 @@ namespace UnityEngine
 	{
 		internal bool started;
 
-		public void StartCoroutine_Auto(IEnumerator routine)
+		public void StartCoroutine(IEnumerator routine)
 		{
 			Engine.StartCoroutine(this, routine);
 		}
